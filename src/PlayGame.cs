@@ -379,9 +379,9 @@ public class PlayGame : MonoBehaviour {
 		t = Instantiate (GhostEffect) as GameObject;
 		t.transform.position = pieces2 [replaceToken - 1].transform.position;
 		t = Instantiate (GhostEffect) as GameObject;
-		t.transform.position = fieldsTarget1 [4 - replaceToken].transform.position;
+		t.transform.position = fieldsTarget1 [replaceToken - 1].transform.position;
 		t = Instantiate (GhostEffect) as GameObject;
-		t.transform.position = fieldsTarget2 [4 - replaceToken].transform.position;
+		t.transform.position = fieldsTarget2 [replaceToken - 1].transform.position;
 		pieces1 [replaceToken - 1].transform.position = fieldsTarget1 [replaceToken - 1].transform.position;
 		pieces2 [replaceToken - 1].transform.position = fieldsTarget2 [replaceToken - 1].transform.position;
 	}
@@ -833,7 +833,7 @@ public class PlayGame : MonoBehaviour {
 					} else {
 						asThis.clip = acTokenMove;
 					}
-					if (no1_Role [piece] == 1)
+					if ((piecePool == 1 && no1_Role [piece] == 1) || (piecePool == 2 && noPC_Role [piece] == 1))
 						asThis.Play ();
 				}
 				isPlayedSucc = false;
