@@ -555,4 +555,22 @@ public class LudoTests {
 		Assert.Equal (0, UtilsForGame.WinnerIs);
 		Assert.Equal ("--B-B-B-B-B-B--B-B-B-B-B-B", Board ());
 	}
+
+	[Fact]
+	public void RandomThrowsFollowTheThrowTableRoundItsEnd ()
+	{
+		string table = "351264236154621435126435245613546132451263146253261435216534";
+		Play ();
+		string faces = "";
+		while (faces.Length < 62 && !game.canvasComplete.activeSelf) {
+			Host.Click (game.dicePos.First (p => p.activeSelf).name);
+			Host.Wait (1.1f);
+			faces += Face (game.dice);
+			GameObject marker = GameObject.FindGameObjectsWithTag ("PossibleField").FirstOrDefault ();
+			if (marker != null)
+				Host.Click (marker.name);
+			Host.Wait (3);
+		}
+		Assert.Contains (Enumerable.Range (0, 59), start => Enumerable.Range (0, faces.Length).All (k => (start + k) % 59 % 3 == 0 || faces [k] == table [(start + k) % 59]));
+	}
 }
