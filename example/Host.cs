@@ -54,15 +54,14 @@ public static class Host {
 		string command = words.Length > 0 ? words [0] : "";
 		if (command == "show") {
 			Show (Console.Out);
-		} else if (words.Length != 2) {
-			if (command != "")
-				Console.WriteLine ("commands: click NAME, press HANDLER, wait SECONDS, show");
-		} else if (command == "click") {
+		} else if (words.Length == 2 && command == "click") {
 			Click (words [1]);
-		} else if (command == "press") {
+		} else if (words.Length == 2 && command == "press") {
 			Press (words [1]);
-		} else if (command == "wait") {
+		} else if (words.Length == 2 && command == "wait") {
 			Wait (float.Parse (words [1], CultureInfo.InvariantCulture));
+		} else if (command != "") {
+			Console.WriteLine ("commands: click NAME, press HANDLER, wait SECONDS, show");
 		}
 	}
 
