@@ -135,13 +135,13 @@ public static class Host {
 		foreach (GameObject[] row in new[] { game.dicePattern1, game.dicePattern2 })
 			o.WriteLine ("pattern dice: " + Join (row.Where (d => d.activeSelf).Select (d => d.name + " face " + Face (d.transform) + " " + d.GetComponent<MeshRenderer> ().material.name)));
 		o.WriteLine ("markers: " + Join (GameObject.FindGameObjectsWithTag ("PossibleField").Select (m => m.name + " to " + game.goPossible [m.name [m.name.Length - 1] - '0'])));
-		o.WriteLine ("texts: " + Join (Fields<Text> ().Where (f => Field<Text> (f.Name).text != null).Select (f => f.Name + "=" + Field<Text> (f.Name).text)));
-		o.WriteLine ("toggles on: " + Join (Fields<Toggle> ().Where (f => Field<Toggle> (f.Name).isOn).Select (f => f.Name)));
+		o.WriteLine ("texts: " + Join (Fields<Text> ().Where (t => t.Value.text != null).Select (t => t.Key + "=" + t.Value.text)));
+		o.WriteLine ("toggles on: " + Join (Fields<Toggle> ().Where (t => t.Value.isOn).Select (t => t.Key)));
 		foreach (string row in new[] { "iTokens1", "iTokensPC", "iMenu1Dice", "iMenuPCDice" })
 			o.WriteLine (row + ": " + Join (Field<Image[]> (row).Select (i => i.enabled ? Name (i.sprite) + (i.color.a < 1 ? " (dim)" : "") : "-")));
 		SpriteRenderer[] fields = GameObject.FindGameObjectsWithTag ("FieldPlaying").Select (f => f.GetComponent<SpriteRenderer> ()).Where (r => r.enabled).ToArray ();
-		o.WriteLine ("apples on: " + Join (fields.Where (r => r.sprite == game.sApple).Select (r => "P" + (int.Parse (r.name.Substring (5)) - 1))));
-		o.WriteLine ("bananas on: " + Join (fields.Where (r => r.sprite == game.sBanana).Select (r => "P" + (int.Parse (r.name.Substring (5)) - 1))));
+		foreach (Sprite item in new[] { game.sApple, game.sBanana })
+			o.WriteLine ((item == game.sApple ? "apples" : "bananas") + " on: " + Join (fields.Where (r => r.sprite == item).Select (r => "P" + (int.Parse (r.name.Substring (5)) - 1))));
 		foreach (SpriteRenderer[] held in new[] { game.srGiftNo1, game.srGiftNo2 })
 			o.WriteLine ("apples held: " + Join (held.Select (r => r.gameObject.activeSelf ? r.sprite.name.Substring (9) : "-")));
 		o.WriteLine ("complete: " + Name (game.iComplete_W1.sprite) + " " + game.txtWinner1.text + ", " + Name (game.iComplete_W2.sprite) + " " + game.txtWinner2.text + (game.completeGift.activeSelf ? ", apples shown" : ""));
@@ -158,9 +158,10 @@ public static class Host {
 		return item == null ? "none" : item.name;
 	}
 
-	static IEnumerable<FieldInfo> Fields<T> ()
+	// PlayGame's fields of that type, by name.
+	static IEnumerable<KeyValuePair<string, T>> Fields<T> ()
 	{
-		return typeof (PlayGame).GetFields ().Where (f => f.FieldType == typeof (T));
+		return typeof (PlayGame).GetFields ().Where (f => f.FieldType == typeof (T)).Select (f => new KeyValuePair<string, T> (f.Name, (T)f.GetValue (game)));
 	}
 
 	static GameObject Make (string name, float x, float y)
