@@ -1160,7 +1160,6 @@ public class PlayGame : MonoBehaviour {
 					SetDice (true);
 				}
 				waitingFor6 = 3;
-				Throw_On ();
 			} else if (isThere6) {
 				waitingFor6--;
 				RunThrowAgain ();
@@ -1299,7 +1298,6 @@ public class PlayGame : MonoBehaviour {
 					}
 				}
 				statusTemp [piece] = "H" + piece;
-				Throw_On ();
 			} else {
 				posInArray--;
 				if (posInArray < 0) {

@@ -140,7 +140,14 @@ public class LudoTests {
 		}
 		for (int k = 8; k <= 13; k++)
 			Assert.Contains (game.fieldsPlaying [k].transform.position, path);
-		Go (1, 0, 3);
+		Host.Press ("Throw1");
+		Host.Wait (1.1f);
+		Host.Click ("PossibleMov0");
+		for (int i = 0; i < 30 && game.dicePos [0].activeSelf; i++) {
+			Host.Click ("dicePos0");
+			Assert.Equal ("1", Face (game.dice));
+		}
+		Host.Wait (3);
 		Assert.Equal ("P14", game.status1 [0]);
 		Assert.Equal ("H0", game.status2 [0]);
 		Assert.Equal (game.fieldsHome2 [0].transform.position, game.pieces2 [0].transform.position);
@@ -225,6 +232,21 @@ public class LudoTests {
 		Host.Wait (12);
 		Assert.False (game.goJoker2.activeSelf);
 		Assert.StartsWith ("P", game.status2 [0]);
+
+		Play (() => {
+			UtilsForGame.IsModePC_Human = false;
+			UtilsForGame.PlayModePC = 3;
+			UtilsForGame.SpriteNoPC = new[] { 0, 0, 0, 0, 0, 0 };
+			UtilsForGame.NoTokens = 2;
+		});
+		foreach (int face in new[] { 6, 6, 6, 6, 6, 2 })
+			Go (face);
+		Host.Wait (6);
+		Host.Press ("Throw2");
+		Host.Wait (1.1f);
+		Host.Click ("DicePattern21");
+		Assert.Equal ("T0", game.status1 [0]);
+		Assert.True (game.InTurn2.activeSelf);
 	}
 
 	[Theory]
