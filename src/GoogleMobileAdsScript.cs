@@ -74,6 +74,7 @@ public class GoogleMobileAdsScript : MonoBehaviour {
 	#region Methods Interstitial
 	public void RequestInterstitial(){
 		string adUnitId = this.aInterstitial;
+		if (this.interstitial != null) this.interstitial.Destroy ();
 		this.interstitial = new InterstitialAd(adUnitId);		
 		AdRequest request = new AdRequest.Builder ().Build ();
 		this.interstitial.LoadAd (request);					
@@ -111,19 +112,21 @@ public class GoogleMobileAdsScript : MonoBehaviour {
 		}catch(Exception){}
 	}
 	/// <summary>
-	/// The banner is released on exit. Any exception, including none having been requested, is
-	/// swallowed.
+	/// The banner and the interstitial are released on exit. Any exception from the banner, including
+	/// none having been requested, is swallowed.
 	/// </summary>
 	void OnDestroy(){
 		try{
 			this.bannerView.Hide ();
 			this.bannerView.Destroy ();
 		}catch (Exception){}
+		if (this.interstitial != null) this.interstitial.Destroy ();
 	}
 	public void RequestBanner_Top(){		
 		string adUnitId = this.aBanner_Top;
-		// Only one banner is tracked. Each request replaces bannerView, so Show, Hide and Destroy
-		// act on the latest one.
+		// Only one banner is tracked. Each request destroys the one before and replaces bannerView,
+		// so Show, Hide and Destroy act on the latest one.
+		BannerDestroy ();
 		this.bannerView = new BannerView (adUnitId, AdSize.Banner, AdPosition.Top);
 		this.bannerView.OnAdLoaded += this.HandleOnAdLoaded;		
 		AdRequest request = new AdRequest.Builder ().Build ();
@@ -135,6 +138,7 @@ public class GoogleMobileAdsScript : MonoBehaviour {
 
 	public void RequestBanner_Bottom(){		
 		string adUnitId = this.aBanner_Bottom;
+		BannerDestroy ();
 		this.bannerView = new BannerView (adUnitId, AdSize.Banner, AdPosition.Bottom);
 		this.bannerView.OnAdLoaded += this.HandleOnAdLoaded;		
 		AdRequest request = new AdRequest.Builder ().Build ();

@@ -2137,7 +2137,7 @@ public class PlayGame : MonoBehaviour {
 		System.Array.Copy (UtilsForGame.No1_Role, no1_Role, 4);
 		isMenu = false;
 		Time.timeScale = 1;
-		Invoke ("googleAD.BannerShow", 1f);
+		googleAD.Invoke ("BannerShow", 1f);
 	}
 
 	public void ButtonMenuOK ()

@@ -70,5 +70,9 @@ namespace GoogleMobileAds.Api {
 		public void Show () {
 			Console.WriteLine ("[ad] interstitial " + adUnitId + ": shown");
 		}
+
+		public void Destroy () {
+			Console.WriteLine ("[ad] interstitial " + adUnitId + ": destroyed");
+		}
 	}
 }

@@ -493,7 +493,7 @@ public class LudoTests {
 			Application.Quit ();
 		});
 		string banner = "[ad] banner YOUR_LUDOAB_ANDROID_BANNER_TOP_AD_UNIT_ID at Top: ";
-		Assert.Equal (new[] { "shown", "hidden", "shown", "hidden", "destroyed" }.Select (s => banner + s), printed.Split (new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+		Assert.Equal (new[] { "shown", "hidden", "shown", "shown", "hidden", "destroyed" }.Select (s => banner + s).Append ("[ad] interstitial YOUR_LUDOAB_ANDROID_INTERSTITIAL_AD_UNIT_ID: destroyed"), printed.Split (new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
 	}
 
 	[Fact]
