@@ -231,16 +231,14 @@ public class PlayGame : MonoBehaviour {
 	{
 		if (!isMobile) {
 			if (Input.GetMouseButtonDown (0) & !isMenu) {
-				Vector3 temp_pos = Input.mousePosition;
-				FindButton (temp_pos);
+				FindButton (Input.mousePosition);
 			}
 		} else {
 			if ((Input.touchCount > 0) & !isMenu) {
 				for (int i = 0; i < Input.touchCount; i++) {
 					Touch touch = Input.GetTouch (i);
 					if (touch.phase == TouchPhase.Ended) {
-						Vector3 temp_pos = (Vector3)touch.position;
-						FindButton (temp_pos);
+						FindButton (touch.position);
 					}
 				}
 			}
@@ -374,13 +372,13 @@ public class PlayGame : MonoBehaviour {
 		status2 [replaceToken - 1] = "T" + (replaceToken - 1);
 
 		GameObject t;
-		t = Instantiate (GhostEffect) as GameObject;
+		t = Instantiate (GhostEffect);
 		t.transform.position = pieces1 [replaceToken - 1].transform.position;
-		t = Instantiate (GhostEffect) as GameObject;
+		t = Instantiate (GhostEffect);
 		t.transform.position = pieces2 [replaceToken - 1].transform.position;
-		t = Instantiate (GhostEffect) as GameObject;
+		t = Instantiate (GhostEffect);
 		t.transform.position = fieldsTarget1 [replaceToken - 1].transform.position;
-		t = Instantiate (GhostEffect) as GameObject;
+		t = Instantiate (GhostEffect);
 		t.transform.position = fieldsTarget2 [replaceToken - 1].transform.position;
 		pieces1 [replaceToken - 1].transform.position = fieldsTarget1 [replaceToken - 1].transform.position;
 		pieces2 [replaceToken - 1].transform.position = fieldsTarget2 [replaceToken - 1].transform.position;
@@ -635,14 +633,12 @@ public class PlayGame : MonoBehaviour {
 
 	void Joker1_Delay ()
 	{
-		GameObject t;
-		t = Instantiate (Joker_Dice_G) as GameObject;
+		Instantiate (Joker_Dice_G);
 	}
 
 	void Joker2_Delay ()
 	{
-		GameObject t;
-		t = Instantiate (Joker_Dice_B) as GameObject;
+		Instantiate (Joker_Dice_B);
 	}
 
 	void Throw_On ()
@@ -725,7 +721,7 @@ public class PlayGame : MonoBehaviour {
 			isModeGhost = true;
 			pTemp [piece].SetActive (true);
 			GameObject t;
-			t = Instantiate (GhostEffect) as GameObject;
+			t = Instantiate (GhostEffect);
 			t.transform.position = pTemp [piece].transform.position;
 		} else if ((piecePool == 1 && no1_Role [piece] == 3) || (piecePool == 2 && noPC_Role [piece] == 3)) {
 			AudioZombie_Move ();
@@ -820,7 +816,7 @@ public class PlayGame : MonoBehaviour {
 			} else if ((p_s == "T") && isModeGhost) {
 				pTemp [piece].SetActive (true);
 				GameObject t;
-				t = Instantiate (GhostEffect) as GameObject;
+				t = Instantiate (GhostEffect);
 				t.transform.position = pTemp [piece].transform.position;
 			}
 			if (moveToNext == moveToTarget) {
@@ -860,7 +856,7 @@ public class PlayGame : MonoBehaviour {
 					if (no1_Role [piece] == 2 && (p_s == "P") && isModeGhost) {
 						pTemp [piece].SetActive (false);
 						GameObject t;
-						t = Instantiate (GhostEffect) as GameObject;
+						t = Instantiate (GhostEffect);
 						t.transform.position = pTemp [piece].transform.position;
 					}
 					System.Array.Copy (statusTemp, status1, 4);
@@ -869,7 +865,7 @@ public class PlayGame : MonoBehaviour {
 					if (noPC_Role [piece] == 2 && (p_s == "P") && isModeGhost) {
 						pTemp [piece].SetActive (false);
 						GameObject t;
-						t = Instantiate (GhostEffect) as GameObject;
+						t = Instantiate (GhostEffect);
 						t.transform.position = pTemp [piece].transform.position;
 					}
 					System.Array.Copy (statusTemp, status2, 4);
@@ -1230,7 +1226,7 @@ public class PlayGame : MonoBehaviour {
 			System.Array.Copy (fieldsTarget1, fieldsTargetTemp, 4);
 			pTemp [piece].SetActive (true);
 			GameObject tt;
-			tt = Instantiate (GhostEffect) as GameObject;
+			tt = Instantiate (GhostEffect);
 			tt.transform.position = pTemp [piece].transform.position;
 			break;
 		case 2:
@@ -1242,7 +1238,7 @@ public class PlayGame : MonoBehaviour {
 			System.Array.Copy (fieldsHome2, fieldsHomeTemp, 4);
 			System.Array.Copy (fieldsTarget2, fieldsTargetTemp, 4);
 			pTemp [piece].SetActive (true);
-			tt = Instantiate (GhostEffect) as GameObject;
+			tt = Instantiate (GhostEffect);
 			tt.transform.position = pTemp [piece].transform.position;
 			break;
 		}
@@ -1550,7 +1546,7 @@ public class PlayGame : MonoBehaviour {
 		statusPossible [posToken] = true;
 		goPossible [posToken] = posToGo;
 		GameObject t;
-		t = Instantiate (possibleMove) as GameObject;
+		t = Instantiate (possibleMove);
 		t.transform.name = "PossibleMov" + posToken;
 		t.transform.position = vPossibeMove;
 	}
