@@ -58,7 +58,7 @@ public class PlayGame : MonoBehaviour {
 	MeshRenderer[] mrDicePattern1 = new MeshRenderer[6];
 	MeshRenderer[] mrDicePattern2 = new MeshRenderer[6];
 	Vector3 moveToNext=Vector3.zero, moveToTarget;
-	float speedDeal = 25;
+	float speedToken = 25;
 	bool isMenu = false, isMobile, isAudioOn, canThrow, canMove;
 	public Sprite[] sprDice2D_1, sprDice2D_2;
 	public Image[] iMenu1Dice, iMenuPCDice;
@@ -715,7 +715,7 @@ public class PlayGame : MonoBehaviour {
 
 	public void MakeStep ()
 	{
-		string p_p = statusTemp [piece].Substring (0, 1);
+		string placeNow = statusTemp [piece].Substring (0, 1);
 		if ((piecePool == 1 && no1_Role [piece] == 2) || (piecePool == 2 && noPC_Role [piece] == 2)) {
 			AudioGhost_Move ();
 			isModeGhost = true;
@@ -733,7 +733,7 @@ public class PlayGame : MonoBehaviour {
 			isModeGhost = false;
 		}
 
-		if (p_p == "H") {
+		if (placeNow == "H") {
 			switch (piecePool) {
 			case 1:
 				statusPiece = "P0";
@@ -746,14 +746,14 @@ public class PlayGame : MonoBehaviour {
 				moveToNext = fieldsPlaying [13].transform.position;
 				break;
 			}
-		} else if (p_p == "P") {
+		} else if (placeNow == "P") {
 			posInArray = int.Parse (statusTemp [piece].Substring (1, statusTemp [piece].Length - 1));
-			int midTemp = (posInArray + step) - fieldsPlaying.Length + startOfCircle;
-			if (midTemp >= 0 && posInArray < endOfCircle) {
-				if (midTemp > fieldsTargetTemp.Length - 1)
+			int posInTarget = (posInArray + step) - fieldsPlaying.Length + startOfCircle;
+			if (posInTarget >= 0 && posInArray < endOfCircle) {
+				if (posInTarget > fieldsTargetTemp.Length - 1)
 					return;
-				statusPiece = "T" + midTemp;
-				moveToTarget = fieldsTargetTemp [midTemp].transform.position;
+				statusPiece = "T" + posInTarget;
+				moveToTarget = fieldsTargetTemp [posInTarget].transform.position;
 				if (((posInArray + 1) - endOfCircle) == 0) {
 					posInArray = 0;
 					moveToNext = fieldsTargetTemp [posInArray].transform.position;
@@ -802,18 +802,18 @@ public class PlayGame : MonoBehaviour {
 
 	void IsMoving ()
 	{
-		float delta = speedDeal * Time.deltaTime;
+		float delta = speedToken * Time.deltaTime;
 		pTemp [piece].transform.position = Vector3.MoveTowards (pTemp [piece].transform.position, moveToNext, delta);
 		if (pTemp [piece].transform.position == moveToNext) {
-			string p_p = statusTemp [piece].Substring (0, 1);
-			string p_s = statusPiece.Substring (0, 1);
-			if ((p_p == "P") && (p_s == "T")) {
+			string placeNow = statusTemp [piece].Substring (0, 1);
+			string placeEnd = statusPiece.Substring (0, 1);
+			if ((placeNow == "P") && (placeEnd == "T")) {
 				if (isAudioOn) {
 					asThis.clip = acTokenSucc;
 					asThis.Play ();
 				}
 				isPlayedSucc = true;
-			} else if ((p_s == "T") && isModeGhost) {
+			} else if ((placeEnd == "T") && isModeGhost) {
 				pTemp [piece].SetActive (true);
 				GameObject t;
 				t = Instantiate (GhostEffect);
@@ -822,9 +822,9 @@ public class PlayGame : MonoBehaviour {
 			if (moveToNext == moveToTarget) {
 				isMoving = false;
 				if (isAudioOn && !isPlayedSucc) {
-					if (p_p == "H") {
+					if (placeNow == "H") {
 						asThis.clip = acTokenSucc;
-					} else if ((p_p == "P") && (p_s == "T")) {
+					} else if ((placeNow == "P") && (placeEnd == "T")) {
 						asThis.clip = acTokenSucc;
 					} else {
 						asThis.clip = acTokenMove;
@@ -836,7 +836,7 @@ public class PlayGame : MonoBehaviour {
 				statusTemp [piece] = statusPiece;
 				if (isGift || !isOnlyLudo) { // v Apple Ludo
 					// Do - Gift
-					if (p_s == "P") {
+					if (placeEnd == "P") {
 						int action = int.Parse (statusPiece.Substring (1, statusPiece.Length - 1));
 						GiftManager (action);
 					}
@@ -853,7 +853,7 @@ public class PlayGame : MonoBehaviour {
 				}
 				switch (piecePool) {
 				case 1:
-					if (no1_Role [piece] == 2 && (p_s == "P") && isModeGhost) {
+					if (no1_Role [piece] == 2 && (placeEnd == "P") && isModeGhost) {
 						pTemp [piece].SetActive (false);
 						GameObject t;
 						t = Instantiate (GhostEffect);
@@ -862,7 +862,7 @@ public class PlayGame : MonoBehaviour {
 					System.Array.Copy (statusTemp, status1, 4);
 					break;
 				case 2:
-					if (noPC_Role [piece] == 2 && (p_s == "P") && isModeGhost) {
+					if (noPC_Role [piece] == 2 && (placeEnd == "P") && isModeGhost) {
 						pTemp [piece].SetActive (false);
 						GameObject t;
 						t = Instantiate (GhostEffect);
@@ -875,7 +875,7 @@ public class PlayGame : MonoBehaviour {
 				// Do - Or home
 				if (piecePool == 1) {
 					for (int i = 0; i < status2.Length; i++) {
-						if (statusPiece == status2 [i] && p_s != "T") {
+						if (statusPiece == status2 [i] && placeEnd != "T") {
 							if (isGift || !isOnlyLudo) {
 								GiftManager_Opp (i);
 							}
@@ -908,7 +908,7 @@ public class PlayGame : MonoBehaviour {
 					}
 				} else {
 					for (int i = 0; i < status1.Length; i++) {
-						if (statusPiece == status1 [i] && p_s != "T") {
+						if (statusPiece == status1 [i] && placeEnd != "T") {
 							if (isGift || !isOnlyLudo) {
 								GiftManager_Opp (i);
 							}
@@ -954,10 +954,10 @@ public class PlayGame : MonoBehaviour {
 
 	void NextMove ()
 	{
-		int mid = posInArray - endOfCircle;
-		if (mid >= 0 && (posInArray - 1) < endOfCircle) {
-			statusTemp [piece] = "T" + mid;
-			moveToNext = fieldsTargetTemp [mid].transform.position;
+		int posInTarget = posInArray - endOfCircle;
+		if (posInTarget >= 0 && (posInArray - 1) < endOfCircle) {
+			statusTemp [piece] = "T" + posInTarget;
+			moveToNext = fieldsTargetTemp [posInTarget].transform.position;
 			posInArray = posInArray - endOfCircle;
 		} else if (posInArray <= (fieldsPlaying.Length - 1)) {
 			moveToNext = fieldsPlaying [posInArray].transform.position;
@@ -996,22 +996,22 @@ public class PlayGame : MonoBehaviour {
 		for (int i = 0; i < statusTemp.Length; i++) {
 			posToken = int.Parse (statusTemp [i].Substring (1, statusTemp [i].Length - 1));
 			posToGo = statusTemp [i].Substring (0, 1);
-			bool midBool = false;
+			bool isTaken = false;
 			switch (posToGo) {
 			case "P":
-				int mid = (posToken + step) - fieldsPlaying.Length + startOfCircle;
-				if (mid >= 0 && posToken < endOfCircle) {
-					if (mid <= fieldsTargetTemp.Length - 1) {
+				int posInTarget = (posToken + step) - fieldsPlaying.Length + startOfCircle;
+				if (posInTarget >= 0 && posToken < endOfCircle) {
+					if (posInTarget <= fieldsTargetTemp.Length - 1) {
 						for (int j = 0; j < statusTemp.Length; j++) {
-							if (statusTemp [j] == "T" + mid) {
-								midBool = true;
+							if (statusTemp [j] == "T" + posInTarget) {
+								isTaken = true;
 								break;
 							}
 						}
-						if (!midBool) {
+						if (!isTaken) {
 							isGoOut = true;
-							vPossibleMove = new Vector3 (fieldsTargetTemp [mid].transform.position.x, fieldsTargetTemp [mid].transform.position.y, fieldsTargetTemp [mid].transform.position.z + 1.5f);
-							InstPossible (i, vPossibleMove, "T" + mid);
+							vPossibleMove = new Vector3 (fieldsTargetTemp [posInTarget].transform.position.x, fieldsTargetTemp [posInTarget].transform.position.y, fieldsTargetTemp [posInTarget].transform.position.z + 1.5f);
+							InstPossible (i, vPossibleMove, "T" + posInTarget);
 						}
 					}
 				} else {
@@ -1019,11 +1019,11 @@ public class PlayGame : MonoBehaviour {
 					case 1:
 						for (int j = 0; j < statusTemp.Length; j++) {
 							if (statusTemp [j] == "P" + (posToken + step)) {
-								midBool = true;
+								isTaken = true;
 								break;
 							}
 						}
-						if (!midBool) {
+						if (!isTaken) {
 							isGoOut = true;
 							vPossibleMove = new Vector3 (fieldsPlaying [posToken + step].transform.position.x, fieldsPlaying [posToken + step].transform.position.y, fieldsPlaying [posToken + step].transform.position.z + 1.5f);
 							InstPossible (i, vPossibleMove, "P" + (posToken + step));
@@ -1033,11 +1033,11 @@ public class PlayGame : MonoBehaviour {
 						if ((posToken + step) <= fieldsPlaying.Length - 1) {
 							for (int j = 0; j < statusTemp.Length; j++) {
 								if (statusTemp [j] == "P" + (posToken + step)) {
-									midBool = true;
+									isTaken = true;
 									break;
 								}
 							}
-							if (!midBool) {
+							if (!isTaken) {
 								isGoOut = true;
 								vPossibleMove = new Vector3 (fieldsPlaying [posToken + step].transform.position.x, fieldsPlaying [posToken + step].transform.position.y, fieldsPlaying [posToken + step].transform.position.z + 1.5f);
 								InstPossible (i, vPossibleMove, "P" + (posToken + step));
@@ -1045,11 +1045,11 @@ public class PlayGame : MonoBehaviour {
 						} else {
 							for (int j = 0; j < statusTemp.Length; j++) {
 								if (statusTemp [j] == "P" + ((posToken + step) - fieldsPlaying.Length)) {
-									midBool = true;
+									isTaken = true;
 									break;
 								}
 							}
-							if (!midBool) {
+							if (!isTaken) {
 								isGoOut = true;
 								vPossibleMove = new Vector3 (fieldsPlaying [(posToken + step) - fieldsPlaying.Length].transform.position.x, fieldsPlaying [(posToken + step) - fieldsPlaying.Length].transform.position.y, fieldsPlaying [(posToken + step) - fieldsPlaying.Length].transform.position.z + 1.5f);
 								InstPossible (i, vPossibleMove, "P" + ((posToken + step) - fieldsPlaying.Length));
@@ -1063,11 +1063,11 @@ public class PlayGame : MonoBehaviour {
 				if ((posToken + step) <= (fieldsTargetTemp.Length - 1)) {
 					for (int j = 0; j < statusTemp.Length; j++) {
 						if (statusTemp [j] == "T" + (posToken + step)) {
-							midBool = true;
+							isTaken = true;
 							break;
 						}
 					}
-					if (!midBool) {
+					if (!isTaken) {
 						isGoOut = true;
 						vPossibleMove = new Vector3 (fieldsTargetTemp [(posToken + step)].transform.position.x, fieldsTargetTemp [(posToken + step)].transform.position.y, fieldsTargetTemp [(posToken + step)].transform.position.z + 1.5f);
 						InstPossible (i, vPossibleMove, "T" + (posToken + step));
@@ -1079,11 +1079,11 @@ public class PlayGame : MonoBehaviour {
 					isObject = true;
 					for (int j = 0; j < statusTemp.Length; j++) {
 						if (statusTemp [j] == "P" + startOfCircle) {
-							midBool = true;
+							isTaken = true;
 							break;
 						}
 					}
-					if (!midBool) {
+					if (!isTaken) {
 						isGoOut = true;
 						vPossibleMove = new Vector3 (fieldsPlaying [startOfCircle].transform.position.x, fieldsPlaying [startOfCircle].transform.position.y, fieldsPlaying [startOfCircle].transform.position.z + 1.5f);
 						InstPossible (i, vPossibleMove, "P" + startOfCircle);
@@ -1260,7 +1260,7 @@ public class PlayGame : MonoBehaviour {
 
 	void IsMovingHome ()
 	{
-		float delta = speedDeal * Time.deltaTime;
+		float delta = speedToken * Time.deltaTime;
 		pTemp [piece].transform.position = Vector3.MoveTowards (pTemp [piece].transform.position, moveToNext, delta);
 		if (pTemp [piece].transform.position == moveToNext) {
 			if (moveToNext == moveToTarget) {
