@@ -837,8 +837,7 @@ public class PlayGame : MonoBehaviour {
 				if (isGift || !isOnlyLudo) { // v Apple Ludo
 					// Do - Gift
 					if (placeEnd == "P") {
-						int action = int.Parse (statusPiece.Substring (1, statusPiece.Length - 1));
-						GiftManager (action);
+						GiftManager (int.Parse (statusPiece.Substring (1, statusPiece.Length - 1)));
 					}
 				}
 				// Do - Dokoncene pohyby
@@ -1631,7 +1630,7 @@ public class PlayGame : MonoBehaviour {
 						}
 					}
 				}
-				if (int.Parse (goPossible [i].Substring (1, goPossible [i].Length - 1)) == 13) {
+				if (goPos == 13) {
 					isGoOut = i;
 				}
 				if (goPossible [i].Substring (0, 1) == "T" && (goPos - step) < 0) {
@@ -1690,7 +1689,7 @@ public class PlayGame : MonoBehaviour {
 						}
 					}
 				}
-				if (int.Parse (goPossible [i].Substring (1, goPossible [i].Length - 1)) == 13) {
+				if (posTo == 13) {
 					isToHome = i;
 				}
 				if (goPossible [i].Substring (0, 1) == "T" && (posTo - step) < 0) {
